@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.VR;
 using MiniJSON;
 using UnityEngine.Advertisements;
 
@@ -100,6 +98,7 @@ public class GameManager : Singleton<GameManager> {
 
 		DontDestroyOnLoad( this.gameObject );
 		InitializePlugins();
+		Singleton<InputManager>.GetInstance().Initialize();
 
         Singleton<SwapAudio>.GetInstance().Initialize();
         Singleton<SwapAudio>.GetInstance().SetMusicVolume(88);
@@ -108,9 +107,9 @@ public class GameManager : Singleton<GameManager> {
         mB_LoadedFromBeginning = true;
 
 		LoadCharacters();
-		LoadPlayerInfo();
 
         OnLevelWasLoaded( 1 );
+		LoadPlayerInfo();
         Singleton<IngameManager>.GetInstance().Initialize( true );
     }
 
@@ -203,6 +202,7 @@ public class GameManager : Singleton<GameManager> {
 			if (mPCW.mA_AllCharactersSprites.Where(x => x.name == name).Count() == 0) {
 				continue;
 			}
+			j = Array.FindIndex(mPCW.mA_AllCharactersSprites, x => x.name == name);
 
 			bool unlocked = false;
 			if(val == "True"){
@@ -662,9 +662,11 @@ public class GameManager : Singleton<GameManager> {
     }
 
     public void makePurchaseUnlockAll() {
+        Billing.Purchase("unlock_all", onJFPurchase);
     }
 
     public void makeRestorePurchase() {
+        Billing.Restore("unlock_all", onJFPurchase);
 	}
 
     public void onJFPurchase() {
