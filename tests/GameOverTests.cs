@@ -95,6 +95,8 @@ public class GameOverTests : GameTest
         Scene.Click("GAME_OVER", "TakePromo");
         Assert.Equal(60, Get<IngameManager>().mI_Coins);
         Assert.Equal("60", Over.mLabel_CoinsLabel.text);
+        Scene.Wait(0.5f);
+        Assert.Equal(60f / 250, Over.mT_CoinsFill.GetComponent<UISprite>().fillAmount, 3);
         Assert.False(Over.mC_GiftCollider.enabled);
 
         Over.giftType = PROMOTION_TYPE.RATE;
