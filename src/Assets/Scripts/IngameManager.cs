@@ -18,8 +18,6 @@ public class IngameManager : Singleton<IngameManager>
     /// World units run each second; the score is the distance run
     /// </summary>
     public float mF_Speed = 10;
-    public float mF_WorldWidth;
-    public float mF_WorldHeight;
     public bool mB_Running;
 
     float mF_Distance;
@@ -31,9 +29,9 @@ public class IngameManager : Singleton<IngameManager>
     /// </summary>
     public void CalculateResolution()
     {
-        mF_WorldHeight = Camera.main.orthographicSize * 2f;
-        mF_WorldWidth = mF_WorldHeight * Screen.width / Screen.height;
-        playerController.mF_LaneWidth = mF_WorldWidth / 3f;
+        float height = Camera.main.orthographicSize * 2f;
+        float width = height * Screen.width / Screen.height;
+        playerController.mF_LaneWidth = width / 3f;
     }
 
     /// <summary>
