@@ -15,24 +15,17 @@ public class LeTweensBase : MonoBehaviour
 
     public void OnEnter()
     {
-        if (mT_Scale != null)
+        if (mT_Scale == null)
         {
-            LeTween();
-            return;
+            mT_Position.from = PositionsPoins[0];
+            mT_Position.to = PositionsPoins[1];
         }
-        mT_Position.from = PositionsPoins[0];
-        mT_Position.to = PositionsPoins[1];
-        if (!mT_Position.playedReverse)
-            mT_Position.ResetToBeginning();
-        mT_Position.PlayForward();
+        PlayIn(Tween);
     }
 
     public void OnExit()
     {
-        if (mT_Scale != null)
-            mT_Scale.PlayReverse();
-        else
-            mT_Position.PlayReverse();
+        Tween.PlayReverse();
     }
 
     /// <summary>
@@ -40,8 +33,18 @@ public class LeTweensBase : MonoBehaviour
     /// </summary>
     public void LeTween()
     {
-        if (!mT_Scale.playedReverse)
-            mT_Scale.ResetToBeginning();
-        mT_Scale.PlayForward();
+        PlayIn(mT_Scale);
+    }
+
+    UITweener Tween
+    {
+        get { return mT_Scale != null ? (UITweener)mT_Scale : mT_Position; }
+    }
+
+    static void PlayIn(UITweener tween)
+    {
+        if (!tween.playedReverse)
+            tween.ResetToBeginning();
+        tween.PlayForward();
     }
 }
