@@ -65,7 +65,7 @@ namespace UnityEngine
 
         internal static IEnumerable<T> All<T>() where T : Component
         {
-            return Objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>()).ToList();
+            return Objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>());
         }
 
         internal static bool InBox(Vector3 center, Vector3 size, Vector3 point)
