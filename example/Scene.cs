@@ -25,7 +25,6 @@ public static class Scene
         UnityEngine.Screen.height = 800;
 
         GameManager game = Add<GameManager>("GameManager");
-        game.mB_Music = game.mB_Sounds = true;
         game.SplashScreen = Add<SpriteRenderer>("SplashScreen");
         game.SplashScreen.sprite = new Sprite("SplashScreen", 3, 5);
         game.LoadingSplashScreen = new GameObject("LoadingSplashScreen");
@@ -55,6 +54,7 @@ public static class Scene
         rate.firstPopupTimer = 120;
         rate.laterPopupTimer = 300;
         rate.androidStoreLink = "market://details?id=com.freerunner";
+        rate.iOSStoreLink = "itms-apps://itunes.apple.com/app/freerunner";
         rate.rateAppPanel = new GameObject("RateAppPanel");
         rate.rateAppPanel.SetActive(false);
 

@@ -267,7 +267,7 @@ namespace UnityEngine
 
     public enum KeyCode { A, D, S, W, UpArrow, DownArrow, RightArrow, LeftArrow }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum RuntimePlatform { OSXEditor, WindowsPlayer, WindowsEditor, Android }
+    public enum RuntimePlatform { OSXEditor, WindowsPlayer, WindowsEditor, Android, IPhonePlayer }
 
     public struct Touch
     {

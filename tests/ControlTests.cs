@@ -91,13 +91,18 @@ public class ControlTests : GameTest
     public void TopmostSpriteByLayerThenOrderGetsTheTouch()
     {
         Start();
-        Probe low = Entity("UI", 5), top = Entity("UI", 7), below = Entity("Default", 9);
+        GameObject bare = new GameObject("NoSprite");
+        bare.transform.position = new Vector3(0, 2);
+        bare.AddComponent<BoxCollider2D>();
+        Probe unsorted = bare.AddComponent<Probe>();
+        Probe below = Entity("Default", 9), low = Entity("UI", -2), top = Entity("UI", 0);
 
         Scene.Drag(240, 560, 240, 560);
 
         Assert.Equal(new[] { "Touched", "Dragged", "Click", "Dropped" }, top.calls);
         Assert.Empty(low.calls);
         Assert.Empty(below.calls);
+        Assert.Empty(unsorted.calls);
     }
 
     [Fact]

@@ -52,8 +52,10 @@ public class GameOverTests : GameTest
         Source("Record").Stop();
         Scene.Wait(1);
         Scene.Hit();
+        Assert.Equal(new Vector3(1.2f, 1.2f, 1), Over.mT_CharArea.transform.localScale);
         Scene.Wait(3);
 
+        Assert.Equal(Vector3.one, Over.mT_CharArea.transform.localScale);
         Assert.Equal("BEST: " + best, Over.mL_HighScore.text);
         Assert.Equal(best, Game.mI_HighScore);
         Assert.False(Source("Record").isPlaying);

@@ -26,6 +26,8 @@ public class RateAppTests : GameTest
         Assert.Contains("Opened market://details?id=com.freerunner", Printed(() => Scene.Click("RateAppManager", "RateApp")));
         Scene.Wait(3);
         Assert.Equal(0, PlayerPrefs.GetInt("MinuteCounterKey"));
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Assert.Contains("Opened itms-apps://itunes.apple.com/app/freerunner", Printed(() => Scene.Click("RateAppManager", "RateApp")));
 
         Start();
         Scene.Wait(3);

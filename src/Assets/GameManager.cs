@@ -286,6 +286,8 @@ public class GameManager : Singleton<GameManager> {
 			Debug.Log("No saved data from player");
 			mI_HighScore = 0;
 			mI_Money = 0;
+			mB_Music = true;
+			mB_Sounds = true;
 			return;
 		}
 

@@ -26,6 +26,7 @@ public class InputManager : Singleton<InputManager> {
 
     List<int> m_lSortingLayerID = new List<int>();
     List<int> m_lSortingOrderArray = new List<int>();
+    List<int> m_lHitIndexes = new List<int>();
 
     /// <summary>
     /// This array is for storing all the Sorting Layers used in the current scene.
@@ -134,9 +135,10 @@ public class InputManager : Singleton<InputManager> {
 
 							m_lSortingLayerID.Clear();
 							m_lSortingOrderArray.Clear();
+							m_lHitIndexes.Clear();
 
 							topSortingLayer = 0;
-							topSortingOrder = 0;
+							topSortingOrder = int.MinValue;
 							indexOfTopSortingOrder = 0;
 
 							component2D = null;
@@ -147,6 +149,7 @@ public class InputManager : Singleton<InputManager> {
 										component2D = hits [i].transform.GetComponent<SpriteRenderer>();
 										if (component2D == null)
 											continue;
+										m_lHitIndexes.Add(i);
 
 										string key = component2D.sortingLayerName;
 										if (mD_IDS.ContainsKey(key)) {
@@ -162,6 +165,7 @@ public class InputManager : Singleton<InputManager> {
 									component2D = hits2d [i].transform.GetComponent<SpriteRenderer>();
 									if (component2D == null)
 										continue;
+									m_lHitIndexes.Add(i);
 
                                     string key = component2D.sortingLayerName;
                                     if (mD_IDS.ContainsKey(key)) {
@@ -184,7 +188,7 @@ public class InputManager : Singleton<InputManager> {
 								if (m_lSortingOrderArray [i] > topSortingOrder && 
 									m_lSortingLayerID[i] == topSortingLayer) {
 									topSortingOrder = m_lSortingOrderArray [i];
-									indexOfTopSortingOrder = i;
+									indexOfTopSortingOrder = m_lHitIndexes[i];
 								}
 							}
 

@@ -90,7 +90,7 @@ public class RateAppManager : Singleton<RateAppManager> {
         }
         PlayerPrefs.SetInt(minuteCounterKey, 0); //Reset the timer
         HidePanel();
-        Application.OpenURL(androidStoreLink);
+        Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? iOSStoreLink : androidStoreLink);
     }
 
 

@@ -638,10 +638,10 @@ public class GameOverWindow : WindowBase
     public void ScoreBounce()
     {
         mT_CharArea.onFinished.Clear();
-        mT_CharArea.to = mT_CharArea.from;
-        mT_CharArea.from = Vector3.one;
+        mT_CharArea.to = Vector3.one;
+        mT_CharArea.ResetToBeginning();
         mT_CharArea.AddOnFinished(new EventDelegate(this, "EndScoreTweens"));
-        mT_CharArea.PlayReverse();
+        mT_CharArea.PlayForward();
     }
 
     int counter = 0;
