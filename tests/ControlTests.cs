@@ -72,14 +72,17 @@ public class ControlTests : GameTest
         public override void OnClick() { calls.Add("Click"); }
     }
 
-    // An entity at world (0, 2): the screen's point (240, 560)
+    // An entity at world (0, 2): the screen's point (240, 560); no sprite when the layer is null
     static Probe Entity(string layer, int order, bool box3d = false)
     {
         GameObject entity = new GameObject(layer + order);
         entity.transform.position = new Vector3(0, 2);
-        SpriteRenderer sprite = entity.AddComponent<SpriteRenderer>();
-        sprite.sortingLayerName = layer;
-        sprite.sortingOrder = order;
+        if (layer != null)
+        {
+            SpriteRenderer sprite = entity.AddComponent<SpriteRenderer>();
+            sprite.sortingLayerName = layer;
+            sprite.sortingOrder = order;
+        }
         if (box3d)
             entity.AddComponent<BoxCollider>();
         else
@@ -91,11 +94,7 @@ public class ControlTests : GameTest
     public void TopmostSpriteByLayerThenOrderGetsTheTouch()
     {
         Start();
-        GameObject bare = new GameObject("NoSprite");
-        bare.transform.position = new Vector3(0, 2);
-        bare.AddComponent<BoxCollider2D>();
-        Probe unsorted = bare.AddComponent<Probe>();
-        Probe below = Entity("Default", 9), low = Entity("UI", -2), top = Entity("UI", 0);
+        Probe unsorted = Entity(null, 0), below = Entity("Default", 9), low = Entity("UI", -2), top = Entity("UI", 0);
 
         Scene.Drag(240, 560, 240, 560);
 
