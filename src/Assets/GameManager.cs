@@ -79,15 +79,15 @@ public class GameManager : Singleton<GameManager> {
 	 */
 
     private void Start() {
-        int screenWidthInPixels = Screen.height;
-        int screenHeightInPixels = Screen.width;
+        int screenHeightInPixels = Screen.height;
+        int screenWidthInPixels = Screen.width;
 
         // The orthographic size is half the height of the screen in world units.
-        float orthographicSize = Camera.main.orthographicSize * 2f;
-        float orthographicWidth = orthographicSize / screenWidthInPixels * screenHeightInPixels;
+        float orthographicHeight = Camera.main.orthographicSize * 2f;
+        float orthographicWidth = orthographicHeight / screenHeightInPixels * screenWidthInPixels;
 
         Vector3 scale = new Vector3( orthographicWidth / SplashScreen.sprite.bounds.size.x,
-                                    orthographicSize / SplashScreen.sprite.bounds.size.y, 1 );
+                                    orthographicHeight / SplashScreen.sprite.bounds.size.y, 1 );
 
         SplashScreen.transform.localScale = scale;
 
