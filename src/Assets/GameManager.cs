@@ -179,11 +179,10 @@ public class GameManager : Singleton<GameManager> {
 
 		int j = 0;
 		unlockedChars = 0;
-		Dictionary<string, object> data;
-		data = (Dictionary<string, object> )Json.Deserialize ( all );
+		Dictionary<string, object> data = (Dictionary<string, object> )Json.Deserialize ( all );
 
 		if(mPCW.mA_AllCharactersSprites.Count() != data.Count()){
-			List<string> dt = ((Dictionary<string, object>)data).Select(x => x.Key).ToList();
+			List<string> dt = data.Select(x => x.Key).ToList();
 			foreach (var item in dt.Except(mPCW.mA_AllCharactersSprites.Select(x => x.name))) {
 						data.Remove(item);
 			}
@@ -305,15 +304,15 @@ public class GameManager : Singleton<GameManager> {
 		string val = string.Empty;
 		string moneyVal = string.Empty;
 
-		if(((Dictionary<string, object>)data).ContainsKey("HighScore")) {
-			val = ((Dictionary<string, object>)data)["HighScore"].ToString();
+		if(data.ContainsKey("HighScore")) {
+			val = data["HighScore"].ToString();
 			if(!int.TryParse(val, out mI_HighScore)) {
 				UnityEngine.Debug.LogError ("Highscore has an incorrect format");
 			}
 		}
-		if(((Dictionary<string, object>)data).ContainsKey("Coins")){
+		if(data.ContainsKey("Coins")){
                 Debug.Log("Robin:Coins" + data["Coins"].ToString());
-			moneyVal = ((Dictionary<string, object>)data)["Coins"].ToString();
+			moneyVal = data["Coins"].ToString();
 			if(!int.TryParse(moneyVal, out mI_Money)) {
 				UnityEngine.Debug.LogError ("Money has an incorrect format");
 			}
@@ -321,8 +320,8 @@ public class GameManager : Singleton<GameManager> {
 
         val = string.Empty;
 
-		if(((Dictionary<string, object>)data).ContainsKey("NextGift")){
-			val = ((Dictionary<string, object>)data)["NextGift"].ToString();
+		if(data.ContainsKey("NextGift")){
+			val = data["NextGift"].ToString();
 			if(!DateTime.TryParse(val, out NextGiftDate)) {
 				UnityEngine.Debug.LogError ("Next Date has an incorrect format");
 			}
@@ -330,9 +329,9 @@ public class GameManager : Singleton<GameManager> {
 		
 		val = string.Empty;
 		
-		if(((Dictionary<string, object>)data).ContainsKey("PlayerAnim")){
+		if(data.ContainsKey("PlayerAnim")){
 
-			val = ((Dictionary<string, object>)data)["PlayerAnim"].ToString();
+			val = data["PlayerAnim"].ToString();
 			Debug.Log("Spritename " + val );
 
 			Sprite[] sprites = Singleton < WindowManager > .GetInstance ().AllCharactersWindow.mA_AllCharactersSprites;
@@ -352,8 +351,8 @@ public class GameManager : Singleton<GameManager> {
 
 		val = string.Empty;
 
-		if(((Dictionary<string, object>)data).ContainsKey("Tutorial")){
-			val = ((Dictionary<string, object>)data)["Tutorial"].ToString().ToLower();
+		if(data.ContainsKey("Tutorial")){
+			val = data["Tutorial"].ToString().ToLower();
 			if (val == "false") {
 				ShowTutorial = false;
 			}else{
@@ -363,8 +362,8 @@ public class GameManager : Singleton<GameManager> {
 
 		val = string.Empty;
 
-		if(((Dictionary<string, object>)data).ContainsKey("ShowAds")){
-			val = ((Dictionary<string, object>)data)["ShowAds"].ToString().ToLower();
+		if(data.ContainsKey("ShowAds")){
+			val = data["ShowAds"].ToString().ToLower();
 			if (val == "false") {
 				GameManager.SHOW_ADS = false;
 			}else{
@@ -374,44 +373,44 @@ public class GameManager : Singleton<GameManager> {
 
 		val = string.Empty;
 
-		if(((Dictionary<string, object>)data).ContainsKey("FirstVideo")){
-			val = ((Dictionary<string, object>)data)["FirstVideo"].ToString();
+		if(data.ContainsKey("FirstVideo")){
+			val = data["FirstVideo"].ToString();
 			FIRST_VIDEO = short.Parse(val);
 		}
 		
 		val = string.Empty;
 
-		if(((Dictionary<string, object>)data).ContainsKey("VideoIt")){
-			val = ((Dictionary<string, object>)data)["VideoIt"].ToString();
+		if(data.ContainsKey("VideoIt")){
+			val = data["VideoIt"].ToString();
 			VIDEO_IT = short.Parse(val);
 		}
 		
 		val = string.Empty;
 
-		if(((Dictionary<string, object>)data).ContainsKey("Shield")){
-			val = ((Dictionary<string, object>)data)["Shield"].ToString();
+		if(data.ContainsKey("Shield")){
+			val = data["Shield"].ToString();
 			mI_ShieldPowerUps = int.Parse(val);
 		}
 
 		val = string.Empty;
 
-		if(((Dictionary<string, object>)data).ContainsKey("Freeze")){
-			val = ((Dictionary<string, object>)data)["Freeze"].ToString();
+		if(data.ContainsKey("Freeze")){
+			val = data["Freeze"].ToString();
 			mI_FreezePowerUps = int.Parse(val);
 		}
 
 		val = string.Empty;
 
-		if(((Dictionary<string, object>)data).ContainsKey("Sand")){
-			val = ((Dictionary<string, object>)data)["Sand"].ToString();
+		if(data.ContainsKey("Sand")){
+			val = data["Sand"].ToString();
 			mI_SandClockPowerUps = int.Parse(val);
 		}
 	
 
 		mB_Music = true;
 
-		if(((Dictionary<string, object>)data).ContainsKey("Music")){
-			val = ((Dictionary<string, object>)data)["Music"].ToString();
+		if(data.ContainsKey("Music")){
+			val = data["Music"].ToString();
 			if (val == "False") {
 				mB_Music = false;
 			}
@@ -419,8 +418,8 @@ public class GameManager : Singleton<GameManager> {
 		
 		mB_Sounds = true;
 		
-		if(((Dictionary<string, object>)data).ContainsKey("Sounds")){
-			val = ((Dictionary<string, object>)data)["Sounds"].ToString();
+		if(data.ContainsKey("Sounds")){
+			val = data["Sounds"].ToString();
 			if (val == "False") {
 				mB_Sounds = false;
 			}
@@ -435,8 +434,8 @@ public class GameManager : Singleton<GameManager> {
 		}
 
 		mB_Rated = false;
-		if (((Dictionary<string, object>)data).ContainsKey("Rate")) {
-			val = ((Dictionary<string, object>)data)["Rate"].ToString();
+		if (data.ContainsKey("Rate")) {
+			val = data["Rate"].ToString();
 			if (val == "True") {
 				mB_Rated = true;
 			}
@@ -598,10 +597,7 @@ public class GameManager : Singleton<GameManager> {
 	}
 
 	public void SendToRate() {
-		String url =  string.Empty;
-		url = "http://www.rate.example/rate/cs";
-
-		Application.OpenURL( url );
+		Application.OpenURL( "http://www.rate.example/rate/cs" );
 		mB_Rated = true;
 		SavePlayerInfo ();
 	}
