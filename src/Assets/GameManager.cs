@@ -182,12 +182,12 @@ public class GameManager : Singleton<GameManager> {
 		Dictionary<string, object> data = (Dictionary<string, object> )Json.Deserialize ( all );
 
 		if(mPCW.mA_AllCharactersSprites.Count() != data.Count()){
-			List<string> dt = data.Select(x => x.Key).ToList();
-			foreach (var item in dt.Except(mPCW.mA_AllCharactersSprites.Select(x => x.name))) {
+			List<string> savedNames = data.Select(x => x.Key).ToList();
+			foreach (var item in savedNames.Except(mPCW.mA_AllCharactersSprites.Select(x => x.name))) {
 						data.Remove(item);
 			}
 
-			foreach (var item in mPCW.mA_AllCharactersSprites.Select(x => x.name).Except(dt)) {
+			foreach (var item in mPCW.mA_AllCharactersSprites.Select(x => x.name).Except(savedNames)) {
 						data.Add(item, false);
 			}
 		}
