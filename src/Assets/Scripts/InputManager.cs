@@ -197,13 +197,13 @@ public class InputManager : Singleton<InputManager> {
 							else
 								hit2d = hits2d[indexOfTopSortingOrder];
 
-							bool hitIsNull = false;
+							bool hitFound = false;
 							if (_3dHits){
-							if (hit.collider != null) hitIsNull = true;
+							if (hit.collider != null) hitFound = true;
 							}
-							else if (hit2d.collider != null) hitIsNull = true; 
+							else if (hit2d.collider != null) hitFound = true; 
 
-							if (hitIsNull)
+							if (hitFound)
 								{
 									switch (UserBehavior)
 									{
