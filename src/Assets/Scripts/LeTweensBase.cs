@@ -38,7 +38,7 @@ public class LeTweensBase : MonoBehaviour
 
     UITweener Tween
     {
-        get { return mT_Scale != null ? (UITweener)mT_Scale : mT_Position; }
+        get { return mT_Scale != null ? mT_Scale : mT_Position; }
     }
 
     static void PlayIn(UITweener tween)

@@ -79,7 +79,7 @@ public class GameOverWindow : WindowBase
     {
         base.Initialize();
         Instance = this;
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
 
         this.progressBaseOrigin = mT_CoinsFill.gameObject.transform.localPosition.x;
         this.progressBaseMax = MaxPosition.transform.localPosition.x;
@@ -320,7 +320,7 @@ public class GameOverWindow : WindowBase
 
         executeNextTween = true;
 
-        float rate = ((float)currMoney - (float)prevMoney) / 1.35f;
+        float rate = (currMoney - prevMoney) / 1.35f;
 
         rate = 1.35f / rate;
 
@@ -534,7 +534,7 @@ public class GameOverWindow : WindowBase
 
         Singleton<SwapAudio>.GetInstance().Play("Prize");
 
-        Singleton<WindowManager>.GetInstance().ShowWindow(global::WINDOWSTYPES.UNLOCKED);
+        Singleton<WindowManager>.GetInstance().ShowWindow(WINDOWSTYPES.UNLOCKED);
         Close();
     }
     #endregion
@@ -602,7 +602,7 @@ public class GameOverWindow : WindowBase
     public void OpenStore()
     {
         Close();
-        Singleton<WindowManager>.GetInstance().ShowWindow(global::WINDOWSTYPES.SHOP);
+        Singleton<WindowManager>.GetInstance().ShowWindow(WINDOWSTYPES.SHOP);
     }
 
     /// <summary>
@@ -630,7 +630,7 @@ public class GameOverWindow : WindowBase
     public void OpenCharacterPick()
     {
         Close();
-        Singleton<WindowManager>.GetInstance().ShowWindow(global::WINDOWSTYPES.PICK_CHARACTER);
+        Singleton<WindowManager>.GetInstance().ShowWindow(WINDOWSTYPES.PICK_CHARACTER);
     }
 
     #endregion
