@@ -21,8 +21,7 @@ public class OptionsWindow : WindowBase
     {
         base.Initialize();
         CloseDel = new EventDelegate(this, "Close");
-        Vector3 pos;
-        pos = UICamera.mainCamera.ViewportToWorldPoint(new Vector3(-0.15f, 0.85f));
+        Vector3 pos = UICamera.mainCamera.ViewportToWorldPoint(new Vector3(-0.15f, 0.85f));
         Vector3 shownPos = UICamera.mainCamera.ViewportToWorldPoint(new Vector3(0.15f, 0.85f));
         BackButtonTween.transform.position = shownPos;
         BackButtonTween.to = BackButtonTween.transform.localPosition;
@@ -143,5 +142,5 @@ public class OptionsWindow : WindowBase
 
 
     }
+    #endregion
 }
-#endregion
